@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using MILELOR.Common;
 using MILELOR.DBEntity;
 using DevExpress.XtraEditors;
-using MILELOR.Service.BLL;
 using MILELOR.Socket;
 using MILELOR.ViewModel.Socket;
 using System.Collections;
@@ -16,6 +15,9 @@ namespace MILELOR.MainFrame
 {
     public partial class xfrmScan : BaseForm
     {
+        //税款所属期
+        private readonly string dateCircle = DateTime.Now.ToString("yyyyMM");
+
         public xfrmScan()
         {
             InitializeComponent();

@@ -13,7 +13,6 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
-using System.Web;
 using MILELOR.ViewModel.Http;
 using MILELOR.ViewModel.Socket;
 using Newtonsoft.Json;
@@ -119,7 +118,12 @@ namespace TaxServer
             HttpListenerRequest request = context.Request;
             Cookie cookie = request.Cookies["SESSION"];
             string session = cookie == null ? "" : cookie.Value;
-            var form = HttpUtility.ParseQueryString(new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd());
+            var form = new Dictionary<string, string>();
+            foreach (string pair in new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd().Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = pair.Split('=');
+                form[Uri.UnescapeDataString(parts[0])] = parts.Length > 1 ? Uri.UnescapeDataString(parts[1].Replace('+', ' ')) : "";
+            }
             byte[] body;
             string type = "application/json;charset=UTF-8";
             lock (sync)
@@ -145,7 +149,7 @@ namespace TaxServer
                         type = "image/png";
                         break;
                     case "/xqyb/api/yhxx/login":
-                        body = Login(session, form["yhZh"], form["yhMm"], form["yzm"]);
+                        body = Login(session, Value(form, "yhZh"), Value(form, "yhMm"), Value(form, "yzm"));
                         break;
                     case "/xqyb/api/yhxx/changePass":
                         body = ChangePass(session, form);
@@ -180,9 +184,9 @@ namespace TaxServer
             return Reply(true, entry.Value, "");
         }
 
-        private byte[] ChangePass(string session, System.Collections.Specialized.NameValueCollection form)
+        private byte[] ChangePass(string session, Dictionary<string, string> form)
         {
-            string signed = string.Format("newPassword={0}&oldPassword={1}&signatureNonce={2}&timestamp={3}", form["newPassword"], form["oldPassword"], form["signatureNonce"], form["timestamp"]);
+            string signed = string.Format("newPassword={0}&oldPassword={1}&signatureNonce={2}&timestamp={3}", Value(form, "newPassword"), Value(form, "oldPassword"), Value(form, "signatureNonce"), Value(form, "timestamp"));
             string sign;
             using (var hmac = new HMACSHA1(Encoding.UTF8.GetBytes(SignKey)))
             using (MD5 md5 = MD5.Create())
@@ -190,7 +194,7 @@ namespace TaxServer
                 sign = BitConverter.ToString(md5.ComputeHash(hmac.ComputeHash(Encoding.UTF8.GetBytes(signed)))).Replace("-", "");
             }
             string account;
-            if (sign != form["sign"])
+            if (sign != Value(form, "sign"))
             {
                 Log("password change: wrong sign");
                 return Reply<ChangePwdResultViewModel>(false, null, "签名不正确");
@@ -200,14 +204,20 @@ namespace TaxServer
                 Log("password change: not logged in");
                 return Reply<ChangePwdResultViewModel>(false, null, "请先登录");
             }
-            if (accounts[account].Key != form["oldPassword"])
+            if (accounts[account].Key != Value(form, "oldPassword"))
             {
                 Log("password change of {0}: wrong old password", account);
                 return Reply<ChangePwdResultViewModel>(false, null, "原始密码不正确，请重试");
             }
-            accounts[account] = new KeyValuePair<string, LoginResultViewModel>(form["newPassword"], accounts[account].Value);
+            accounts[account] = new KeyValuePair<string, LoginResultViewModel>(Value(form, "newPassword"), accounts[account].Value);
             Log("password change of {0}: done", account);
             return Reply<ChangePwdResultViewModel>(true, null, "密码修改成功");
+        }
+
+        private static string Value(Dictionary<string, string> form, string name)
+        {
+            string value;
+            return form.TryGetValue(name, out value) ? value : null;
         }
 
         private static byte[] Reply<T>(bool success, T data, string message)

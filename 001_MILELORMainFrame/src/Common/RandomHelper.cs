@@ -16,7 +16,7 @@ namespace MILELOR.Common
             {
                 random.NextBytes(bytes);
             }
-            return (BitConverter.ToInt64(bytes, 0) & long.MaxValue) | 1;
+            return (BitConverter.ToInt64(bytes, 0) & long.MaxValue) % long.MaxValue + 1;
         }
     }
 }

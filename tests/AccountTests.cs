@@ -64,7 +64,7 @@ namespace MILELOR.Tests
             Assert.Equal("admin", CookieCommon.GetUserIdentity().Value);
             Assert.Equal("91110108MA01ABCD2X", CookieCommon.GetSocketRequestVM().sh);
             Assert.Equal("1100", CookieCommon.GetSocketRequestVM().dqbm);
-            Assert.Equal("SESSION=" + CookieCommon.GetSocketRequestVM().serverToken, CookieCommon.GetUserIdentity().Token);
+            Assert.Equal("ASP.NET_SessionId=" + CookieCommon.GetSocketRequestVM().serverToken, CookieCommon.GetUserIdentity().Token);
         }
 
         [Fact]

@@ -66,6 +66,30 @@ namespace MILELOR.Tests
         }
 
         [Fact]
+        public void ScanWhilePagesAreReadWaitsForTheReader()
+        {
+            Fixture.Login();
+            Fixture.LayPaper(Fixture.Invoice("3100194130", NewNumber()), RotateFlipType.RotateNoneFlipNone, Fixture.Invoice("3100194130", NewNumber()), RotateFlipType.RotateNoneFlipNone,
+                Fixture.Invoice("3100194130", NewNumber()), RotateFlipType.RotateNoneFlipNone);
+            using (xfrmScan form = NewForm())
+            {
+                var button = Fixture.Field<Button>(form, "btnScan");
+                var scanner = Fixture.Field<System.ComponentModel.BackgroundWorker>(form, "bgwScan");
+                var reader = Fixture.Field<System.ComponentModel.BackgroundWorker>(form, "bgwReader");
+                button.PerformClick();
+                Fixture.Pump(() => "Finished".Equals(button.Tag));
+                Directory.Delete(Fixture.Paper, true);
+                List<string> texts = Fixture.Dialogs(() =>
+                {
+                    button.PerformClick();
+                    Fixture.Pump(() => !scanner.IsBusy && !reader.IsBusy);
+                });
+                Assert.Empty(texts);
+                Assert.Equal(3, Fixture.Field<DevExpress.XtraGrid.GridControl>(form, "gridControl1").Rows.Count);
+            }
+        }
+
+        [Fact]
         public void DoubleClickOnARowShowsThatInvoice()
         {
             Fixture.Login();

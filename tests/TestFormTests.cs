@@ -27,11 +27,22 @@ namespace MILELOR.Tests
             using (var form = new xfrmTest())
             {
                 form.Show();
+                Fixture.Field<Button>(form, "sbDecoder").PerformClick();
                 Fixture.Field<Button>(form, "sbScan").PerformClick();
                 Assert.Equal(3, Directory.GetFiles(scanTemp, "*.bmp").Length);
                 Fixture.Field<Button>(form, "sbDecoder").PerformClick();
                 var rows = (IList<InvoiceModel>)Fixture.Field<GridControl>(form, "gridControl1").DataSource;
                 Assert.Equal(new[] { "11111111", "22222222" }, rows.Select(r => r.invoiceNum).OrderBy(n => n));
+                Fixture.Sql("CREATE TRIGGER refuse BEFORE INSERT ON invoice BEGIN SELECT RAISE(ABORT, 'refused'); END");
+                try
+                {
+                    Fixture.Field<Button>(form, "sbDecoder").PerformClick();
+                    Assert.Empty((IList<InvoiceModel>)Fixture.Field<GridControl>(form, "gridControl1").DataSource);
+                }
+                finally
+                {
+                    Fixture.Sql("DROP TRIGGER refuse");
+                }
             }
             Assert.Equal(2, InvoiceModel.getAllDataList().Count);
         }

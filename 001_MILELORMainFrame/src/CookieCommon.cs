@@ -76,7 +76,7 @@ namespace MILELOR.MainFrame {
         private static void RefreshSocketRequestVM(LoginResultViewModel loginRequestVM) {
             socketRequestVM.sh = loginRequestVM.sh;
             socketRequestVM.dqbm = loginRequestVM.dqbm;
-            socketRequestVM.serverToken = GetCookies()["SESSION"];
+            socketRequestVM.serverToken = GetCookies().Values.FirstOrDefault() ?? "";
         }
 
         private static void ClearUserIdentity() {
@@ -200,7 +200,7 @@ namespace MILELOR.MainFrame {
             pparm.Add("signatureNonce", uuid);
             pparm.Add("sign", coupon);
             var cookieList = GetCookies();
-            string url = string.Format("{0}/xqyb/api/yhxx/changePass", httpServer);
+            string url = string.Format("{0}/xqyb/api/yhxx/changePass{1}", httpServer, (httpServer.Contains("localhost") ? "/Default.aspx" : ""));
             string result =RestSharpHelper.PostForm(url, pparm, null, cookieList);
             HttpResultViewModel<ChangePwdResultViewModel> ret = SerializeHelper.FromJson<HttpResultViewModel<ChangePwdResultViewModel>>(result);
             if (ret == null) {

@@ -34,7 +34,7 @@ namespace MILELOR.MainFrame
         }
         private void sbScan_Click(object sender, EventArgs e)
         {
-            if (bgwScan.IsBusy)
+            if (bgwScan.IsBusy || bgwReader.IsBusy)
             {
                 return;
             }
@@ -102,6 +102,10 @@ namespace MILELOR.MainFrame
         private void bgwScan_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             btnScan.Tag = "Finished";
+            if (e.Error == null && e.Result != null)
+            {
+                XtraMessageBox.Show(e.Result as string ?? "扫描仪错误，不能扫描!");
+            }
             // Reading starts once scanning finishes, whatever the scan reported, and handles every
             // .tif left in scanTemp.
             bgwReader.RunWorkerAsync();
@@ -159,6 +163,7 @@ namespace MILELOR.MainFrame
                     // name first.
                     System.Drawing.Bitmap qrcodeBitmap = new System.Drawing.Bitmap(String.Format("{0}\\{1}Qrcode{2}", parentPath, fileShortName, fileShortExtensionName));
                     var cropedImage = imgHelper.CropImage(qrcodeBitmap);
+                    qrcodeBitmap.Dispose();
                     cropedImage.Save(String.Format("{0}\\{1}QrcodeCroped{2}", parentPath, fileShortName, fileShortExtensionName), System.Drawing.Imaging.ImageFormat.Tiff);
                     cropedImage.Dispose();
                     cropedImage = null;

@@ -270,6 +270,10 @@ namespace MILELOR.MainFrame
         {
             BindingList<InvoiceModel> invoiceModels = new BindingList<InvoiceModel>();
             //获取文件夹下所有bmp文件  解析二维码 显示到表格里面
+            if (!System.IO.Directory.Exists(Application.StartupPath + @"\scanTemp"))
+            {
+                return;
+            }
             string[] files = System.IO.Directory.GetFiles(Application.StartupPath + @"\scanTemp", "*.bmp", System.IO.SearchOption.TopDirectoryOnly);
             if (files.Length > 0)
             {
@@ -292,13 +296,14 @@ namespace MILELOR.MainFrame
                             invoice.invoiceAmount = decoderQRArray[4];
                             invoice.invoiceOpenDate = decoderQRArray[5];
                             invoice.invoiceSpotCode = decoderQRArray[6];
+                            invoice.invoiceType = invoice.getInvoiceType();
 
-                            // The invoice is added to the grid list before it is stored, so a row
-                            // whose InsertRecord throws is still shown. The empty catch lets the
+                            // The invoice is stored before it is added to the grid list, so a row
+                            // whose InsertRecord throws is not shown. The empty catch lets the
                             // loop go on to the next file.
-                            invoiceModels.Add(invoice);
                             //发票入库
                             invoice.InsertRecord();
+                            invoiceModels.Add(invoice);
                         }
                     }
                     catch (Exception)

@@ -1,6 +1,8 @@
 // Stand-in for the tax service, which cannot be had here: its HTTP API (sessions, captchas,
 // login, password change) and its socket server (invoice deduction), on 127.0.0.1, with its
-// state in memory. It prints what it does, each captcha's text included.
+// state in memory. Asked as localhost, its HTTP API answers as the service's ASP.NET pages do:
+// each path ends with /Default.aspx and the session cookie is ASP.NET_SessionId. It prints what
+// it does, each captcha's text included.
 // Start: mono TaxServer.exe [httpPort=8081] [socketPort=8082]
 using System;
 using System.Collections.Generic;
@@ -62,6 +64,7 @@ namespace TaxServer
         {
             http = new HttpListener();
             http.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", httpPort));
+            http.Prefixes.Add(string.Format("http://localhost:{0}/", httpPort));
             http.Start();
             socket = new TcpListener(IPAddress.Loopback, socketPort);
             socket.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
@@ -116,7 +119,13 @@ namespace TaxServer
         private void Answer(HttpListenerContext context)
         {
             HttpListenerRequest request = context.Request;
-            Cookie cookie = request.Cookies["SESSION"];
+            bool aspNet = request.Url.Host == "localhost";
+            Cookie cookie = request.Cookies[aspNet ? "ASP.NET_SessionId" : "SESSION"];
+            string path = request.Url.AbsolutePath;
+            if (aspNet)
+            {
+                path = path.EndsWith("/Default.aspx") ? path.Substring(0, path.Length - "/Default.aspx".Length) : "";
+            }
             string session = cookie == null ? "" : cookie.Value;
             var form = new Dictionary<string, string>();
             foreach (string pair in new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd().Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
@@ -128,7 +137,7 @@ namespace TaxServer
             string type = "application/json;charset=UTF-8";
             lock (sync)
             {
-                switch (request.Url.AbsolutePath)
+                switch (path)
                 {
                     case "/xqyb/api/yhxx/session/id/get":
                         session = Guid.NewGuid().ToString("N");

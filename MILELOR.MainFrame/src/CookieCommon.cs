@@ -10,8 +10,6 @@ using MILELOR.Http;
 using MILELOR.ViewModel.Http;
 using MILELOR.ViewModel.Socket;
 using log4net;
-using DateTime = System.DateTime;
-using MemoryStream = System.IO.MemoryStream;
 
 namespace MILELOR.MainFrame {
     public class CookieCommon {
@@ -44,12 +42,12 @@ namespace MILELOR.MainFrame {
         }
 
         private static Dictionary<String, String> GetCookies() {
-            String[] strs = GetCookie().Split('=');
-            if (strs.Length < 2) {
+            String[] parts = GetCookie().Split('=');
+            if (parts.Length < 2) {
                 return new Dictionary<String, String>();
             }
             var cookies = new Dictionary<String, String>();
-            cookies.Add(strs[0], strs[1]);
+            cookies.Add(parts[0], parts[1]);
             return cookies;
         }
 
@@ -73,9 +71,9 @@ namespace MILELOR.MainFrame {
             userIdentity.Token = GetCookie();
         }
         
-        private static void RefreshSocketRequestVM(LoginResultViewModel loginRequestVM) {
-            socketRequestVM.sh = loginRequestVM.sh;
-            socketRequestVM.dqbm = loginRequestVM.dqbm;
+        private static void RefreshSocketRequestVM(LoginResultViewModel loginResultVM) {
+            socketRequestVM.sh = loginResultVM.sh;
+            socketRequestVM.dqbm = loginResultVM.dqbm;
             socketRequestVM.serverToken = GetCookies().Values.FirstOrDefault() ?? "";
         }
 
@@ -142,7 +140,6 @@ namespace MILELOR.MainFrame {
                 errorMessage = "用户名或密码不正确";
                 return false;
             }
-            bool flag = ret.success;
             if (ret.msgs.Count > 0) {
                 errorMessage = ret.msgs[0].content;
             }
@@ -151,7 +148,7 @@ namespace MILELOR.MainFrame {
                 errorMessage = "没有客户端登录权限";
                 return false;
             }
-            if (flag) {
+            if (ret.success) {
                 RefreshUserIdentity(vm.yhZh);
                 RefreshSocketRequestVM(ret.data);
             } else {
@@ -159,7 +156,7 @@ namespace MILELOR.MainFrame {
                     errorMessage = "用户名或密码不正确";
                 }
             }
-            return flag;
+            return ret.success;
         }
 
         public static void Clear() {
@@ -174,44 +171,42 @@ namespace MILELOR.MainFrame {
             sb.Append("newPassword=" + newPwd);
             sb.Append("&oldPassword=" + oldPwd);
             //随机数
-            string uuid = RandomHelper.NewRandomLong().ToString();
-            sb.Append("&signatureNonce=" + uuid);
+            string nonce = RandomHelper.NewRandomLong().ToString();
+            sb.Append("&signatureNonce=" + nonce);
             //生成时间戳
-            var dt = DateTime.Now;
-            var timestamp = dt.ToString("yyyy-MM-dd HH:mm:ss");
+            var timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             timestamp = timestamp.Replace(' ', 'T');
             timestamp += "Z";
             sb.Append("&timestamp=" + timestamp);
             //使用HMACSHA1算法进行加密
-            var myhmacsha1 = new System.Security.Cryptography.HMACSHA1();
-            myhmacsha1.Key = System.Text.Encoding.UTF8.GetBytes("SIGN_KEY_PLACEHOLDER");
-            var byteArray = System.Text.Encoding.UTF8.GetBytes(sb.ToString());
-            var hashValue = myhmacsha1.ComputeHash(byteArray);
+            var hmacsha1 = new System.Security.Cryptography.HMACSHA1();
+            hmacsha1.Key = Encoding.UTF8.GetBytes("SIGN_KEY_PLACEHOLDER");
+            var byteArray = Encoding.UTF8.GetBytes(sb.ToString());
+            var hashValue = hmacsha1.ComputeHash(byteArray);
             //使用md5进行加密
             System.Security.Cryptography.MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
             var md5hb = md5.ComputeHash(hashValue);
-            //得到couponCipher(签名结果)
-            string coupon = BitConverter.ToString(md5hb).Replace("-", "");
+            //得到sign(签名结果)
+            string sign = BitConverter.ToString(md5hb).Replace("-", "");
             //构造http请求需要的参数
-            var pparm = new Dictionary<string, string>();
-            pparm.Add("newPassword", newPwd);
-            pparm.Add("oldPassword", oldPwd);
-            pparm.Add("timestamp", timestamp);
-            pparm.Add("signatureNonce", uuid);
-            pparm.Add("sign", coupon);
+            var parms = new Dictionary<string, string>();
+            parms.Add("newPassword", newPwd);
+            parms.Add("oldPassword", oldPwd);
+            parms.Add("timestamp", timestamp);
+            parms.Add("signatureNonce", nonce);
+            parms.Add("sign", sign);
             var cookieList = GetCookies();
             string url = string.Format("{0}/xqyb/api/yhxx/changePass{1}", httpServer, (httpServer.Contains("localhost") ? "/Default.aspx" : ""));
-            string result =RestSharpHelper.PostForm(url, pparm, null, cookieList);
+            string result =RestSharpHelper.PostForm(url, parms, null, cookieList);
             HttpResultViewModel<ChangePwdResultViewModel> ret = SerializeHelper.FromJson<HttpResultViewModel<ChangePwdResultViewModel>>(result);
             if (ret == null) {
                 msgs = "原始密码不正确，请重试";
                 return false;
             }
-            bool flag = ret.success;
             if (ret.msgs.Count > 0) {
                 msgs = ret.msgs[0].content;
             }
-            return flag;
+            return ret.success;
         }
     }
 }

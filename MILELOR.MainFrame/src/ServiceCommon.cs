@@ -24,13 +24,12 @@ namespace MILELOR.MainFrame
 				attempt++;
 				if (!SocketCommon.CurrentTaskSocketMessage.async)
 				{
-					ServiceCommon.logger.InfoFormat("第{0}次尝试", attempt);
+					logger.InfoFormat("第{0}次尝试", attempt);
 					System.Threading.Thread.Sleep(ThreadPollingMilliSeconds);
 				}
 				else
 				{
-					List<T> entityList = new List<T>();
-					handle(entityList);
+					handle(new List<T>());
 					return;
 				}
 			}

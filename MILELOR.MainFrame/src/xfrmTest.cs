@@ -238,8 +238,8 @@ namespace MILELOR.MainFrame
             }
             // Only results 0 and 0x2403 are checked here. Any other result goes on to set up and
             // start the scan.
-            int num = axImgScanCommon.OpenScanner();
-            if (num == 0)
+            int openScanner = axImgScanCommon.OpenScanner();
+            if (openScanner == 0)
             {
                 if (!axImgScanCommon.ScannerAvailable())
                 {
@@ -247,23 +247,23 @@ namespace MILELOR.MainFrame
                     return;
                 }
             }
-            else if (num == 0x2403)
+            else if (openScanner == 0x2403)
             {
                 DevExpress.XtraEditors.XtraMessageBox.Show("系统没有安装扫描仪或扫描仪没有正确连接!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            axImgScanCommon.ScanTo = (ScanLibCtl.ScanToConstants)4;
+            axImgScanCommon.ScanTo = ScanLibCtl.ScanToConstants.miscTONetImage;
             axImgScanCommon.Image = Application.StartupPath + @"\scanTemp\scan*";
             //扫描文档页面类型
-            axImgScanCommon.PageType = (ScanLibCtl.PageTypeConstants)5;
+            axImgScanCommon.PageType = ScanLibCtl.PageTypeConstants.miscA4;
             //设置扫描参数
-            axImgScanCommon.PageOption = (ScanLibCtl.PageOptionConstants)0;
+            axImgScanCommon.PageOption = ScanLibCtl.PageOptionConstants.miscPortrait;
             //扫描文件保存文件类型 保存为BMP
-            axImgScanCommon.FileType = (ScanLibCtl.FileTypeConstants)3;
+            axImgScanCommon.FileType = ScanLibCtl.FileTypeConstants.miscBMP;
             //可以扫描多张 或者多页
             axImgScanCommon.MultiPage = true;
             //开始扫描 扫描全部内容
-            int num2 = axImgScanCommon.StartScan();
+            axImgScanCommon.StartScan();
         }
 
         private void sbDecoder_Click(object sender, EventArgs e)
@@ -280,8 +280,8 @@ namespace MILELOR.MainFrame
                 foreach (string f in files)
                 {
                     // A new helper is made for every file.
-                    QRCodeHelper qRCodeHelper = new QRCodeHelper();
-                    string decoderQR = qRCodeHelper.Decoder(f);
+                    QRCodeHelper qrCodeHelper = new QRCodeHelper();
+                    string decoderQR = qrCodeHelper.Decoder(f);
 
                     string[] decoderQRArray = decoderQR.Split(new char[] { ',' });
                     try

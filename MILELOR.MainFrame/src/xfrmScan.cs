@@ -9,7 +9,6 @@ using MILELOR.DBEntity;
 using DevExpress.XtraEditors;
 using MILELOR.Socket;
 using MILELOR.ViewModel.Socket;
-using System.Collections;
 
 namespace MILELOR.MainFrame
 {
@@ -114,7 +113,6 @@ namespace MILELOR.MainFrame
 
         private void bgwReader_DoWork(object sender, DoWorkEventArgs e)
         {
-            ArrayList lstundecode = new ArrayList();
             int nSuccessCnt = 0;
             int nErrorCnt = 0;
             String strImageExtPattern = "*.tif";
@@ -236,27 +234,26 @@ namespace MILELOR.MainFrame
             rectangle.Y = (int)(y);
             rectangle.Width = (int)(w);
             rectangle.Height = (int)(h);
-            Bitmap maptarget = mapSource.Clone(rectangle, mapSource.PixelFormat);
-            return maptarget;
+            return mapSource.Clone(rectangle, mapSource.PixelFormat);
         }
 
         private InvoiceModel genModelFromStr(string content, string imgPath)
         {
             InvoiceModel invoiceItem = null;
-            string[] tstrs = content.Split(',');
+            string[] fields = content.Split(',');
             try
             {
                 // With fewer than 8 comma-separated fields the result is null. Fields 2 to 6 are
                 // code, number, amount, open date and check code. Fields 0, 1 and 7 onward are
                 // ignored.
-                if (tstrs.Length > 7)
+                if (fields.Length > 7)
                 {
                     invoiceItem = new InvoiceModel();
-                    invoiceItem.invoiceCode = tstrs[2];
-                    invoiceItem.invoiceNum = tstrs[3];
-                    invoiceItem.invoiceAmount = tstrs[4];
-                    invoiceItem.invoiceOpenDate = tstrs[5];
-                    invoiceItem.invoiceSpotCode = tstrs[6];
+                    invoiceItem.invoiceCode = fields[2];
+                    invoiceItem.invoiceNum = fields[3];
+                    invoiceItem.invoiceAmount = fields[4];
+                    invoiceItem.invoiceOpenDate = fields[5];
+                    invoiceItem.invoiceSpotCode = fields[6];
                     invoiceItem.imagePath = imgPath;
                     invoiceItem.invoiceType = invoiceItem.getInvoiceType();
                     invoiceItem.authStatus = "未抵扣";
@@ -274,10 +271,10 @@ namespace MILELOR.MainFrame
                 if (info != null && info.RowHandle >= 0)
                 {
                     gridView1.SelectRow(info.RowHandle);
-                    InvoiceModel obj = gridView1.GetRow(gridView1.FocusedRowHandle) as InvoiceModel;
-                    using (xfrmScanCheck xfrmScan = new xfrmScanCheck(obj))
+                    InvoiceModel invoice = gridView1.GetRow(gridView1.FocusedRowHandle) as InvoiceModel;
+                    using (xfrmScanCheck scanCheck = new xfrmScanCheck(invoice))
                     {
-                        DialogResult dr = xfrmScan.ShowDialog();
+                        scanCheck.ShowDialog();
                     }
                 }
             }

@@ -15,7 +15,7 @@ namespace MILELOR.ViewModel.Http
         public int yhLx { get; set; }
 
         /// <summary>
-        /// 岛市编码
+        /// 地区编码
         /// </summary>
         public string dqbm { get; set; }
 
